@@ -141,6 +141,9 @@ public class GameController : MonoBehaviour, LevelInfo {
 	
 	// Update is called once per frame
 	void Update () {
+		if(m_bPause) {
+			return;
+		}
 		
 		HandleTouchActions();
 		if(!m_bGameStarted) {

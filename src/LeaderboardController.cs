@@ -84,6 +84,7 @@ public class LeaderboardController : MonoBehaviour {
 						m_listNames.Insert(i, "" + (i + 1));
 						m_listScores.Insert(i, currentScore);
 						m_currentlyInsertedIndex = i;
+						keyboard = TouchScreenKeyboard.Open(inputText);
 						break;
 					}
 				}
@@ -111,6 +112,10 @@ public class LeaderboardController : MonoBehaviour {
 	}
 	
 	public void ShowHideButtons() {
+		GameObject replayButton = GameObject.Find("ReplayButton");
+		if(replayButton) {
+			replayButton.SetActive(PreviewLabs.PlayerPrefs.GetInt("ShowReplay") == 1);
+		}
 	}
 	
 	// Update is called once per frame
@@ -253,10 +258,10 @@ public class LeaderboardController : MonoBehaviour {
 			if(hit.transform.tag == "Button") {
 				ButtonState buttonState = hit.transform.GetComponent<ButtonState>();
 				if(buttonState.m_bPressed) {
-					if(hit.transform.name == "ReplayButton") {
-						// Value 2 leads to the GamePlay scene; with ads present the move waits for
-						// the ad-closed callback, otherwise it happens at once.
-						m_nextscreen = 2;
+					if(hit.transform.name == "ReplayButton" || hit.transform.name == "MenuButton") {
+						// Value 2 leads to the GamePlay scene and 1 to the Menu; with ads present the
+						// move waits for the ad-closed callback, otherwise it happens at once.
+						m_nextscreen = hit.transform.name == "MenuButton" ? 1 : 2;
 						if(m_customAds != null) {
 							m_customAds.ShowInterstitial();
 						} else {
