@@ -14,8 +14,6 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		public const float gravity = -9.81f;
-
 		public static Action<string> builder;
 		public static string level;
 		/// <summary>Frames run since the level was built.</summary>
@@ -25,6 +23,7 @@ namespace UnityEngine
 
 		internal static List<GameObject> m_objects = new List<GameObject>();
 		internal static string m_nextLevel;
+		const float gravity = -9.81f;
 		static List<MonoBehaviour> m_behaviours = new List<MonoBehaviour>();
 		static List<MonoBehaviour> m_toAwake = new List<MonoBehaviour>();
 		static int m_building;

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return sharedMaterial; }
-			set { sharedMaterial = value; }
 		}
 
 		public bool isVisible
