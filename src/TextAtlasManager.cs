@@ -45,12 +45,12 @@ public class BackWork : MonoBehaviour {
 
 			TextAsset atlasJSON = (TextAsset)Resources.Load(atlasJSONs[i], typeof(TextAsset));
 
-			StringReader reader1 = new StringReader(atlasJSON.text);
+			StringReader reader1 = atlasJSON == null ? null : new StringReader(atlasJSON.text);
 
 			if (reader1 == null)
 			{
 				Debug.Log("puzzles.txt not found or not readable");
-				return;
+				continue;
 			}
 			
 	        while(true)

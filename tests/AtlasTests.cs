@@ -15,7 +15,7 @@ public class AtlasTests
 		Engine.builder = level =>
 		{
 			atlas = new GameObject("Atlas").AddComponent<BackWork>();
-			atlas.atlasJSONs = new[] { "birds", "broken" };
+			atlas.atlasJSONs = new[] { "missing", "birds", "broken" };
 		};
 		Engine.Load("Atlas");
 		Engine.builder = Scenes.Build;
@@ -23,6 +23,7 @@ public class AtlasTests
 		Assert.Equal(new Vector2(512, 256), atlas.GetMetaDataFor("birds"));
 		Assert.Equal(new Rect(2, 4, 30, 20), atlas.GetRectFor("bird.png", "birds"));
 		Assert.Equal(Vector2.zero, atlas.GetMetaDataFor("broken"));
+		Assert.Equal(Vector2.zero, atlas.GetMetaDataFor("missing"));
 		Assert.Equal(Vector2.zero, atlas.GetMetaDataFor("fish"));
 		Assert.Equal(new Rect(0, 0, 0, 0), atlas.GetRectFor("cat.png", "birds"));
 		Assert.Equal(new Rect(0, 0, 0, 0), atlas.GetRectFor("bird.png", "fish"));
