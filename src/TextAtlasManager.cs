@@ -20,7 +20,7 @@ internal class TextureAtlasInfo
 /// <summary>
 /// Loads JSON atlas descriptions from Resources once and answers lookups by atlas name.
 /// </summary>
-public class BackWork : MonoBehaviour {
+public class TextAtlasManager : MonoBehaviour {
 
 	public string[] atlasJSONs;
 	
@@ -45,9 +45,9 @@ public class BackWork : MonoBehaviour {
 
 			TextAsset atlasJSON = (TextAsset)Resources.Load(atlasJSONs[i], typeof(TextAsset));
 
-			StringReader reader1 = atlasJSON == null ? null : new StringReader(atlasJSON.text);
+			StringReader reader = atlasJSON == null ? null : new StringReader(atlasJSON.text);
 
-			if (reader1 == null)
+			if (reader == null)
 			{
 				Debug.Log("puzzles.txt not found or not readable");
 				continue;
@@ -55,7 +55,7 @@ public class BackWork : MonoBehaviour {
 			
 	        while(true)
 			{
-	            string s = reader1.ReadLine();
+	            string s = reader.ReadLine();
 	            if(s == null)
 				{
 					break;		

@@ -11,10 +11,10 @@ public class AtlasTests
 		Directory.CreateDirectory(resources);
 		File.WriteAllText(Path.Combine(resources, "birds.txt"), "{\"frames\": [{\"filename\": \"bird.png\",\n \"frame\": {\"x\": 2, \"y\": 4, \"w\": 30, \"h\": 20}}],\n \"meta\": {\"size\": {\"w\": 512, \"h\": 256}}}");
 		File.WriteAllText(Path.Combine(resources, "broken.txt"), "not JSON");
-		BackWork atlas = null;
+		TextAtlasManager atlas = null;
 		Engine.builder = level =>
 		{
-			atlas = new GameObject("Atlas").AddComponent<BackWork>();
+			atlas = new GameObject("Atlas").AddComponent<TextAtlasManager>();
 			atlas.atlasJSONs = new[] { "missing", "birds", "broken" };
 		};
 		Engine.Load("Atlas");
