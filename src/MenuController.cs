@@ -95,7 +95,7 @@ public class MenuController : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
 		{
 			m_bPause = true;
-			GameObject ratingPrefab = Instantiate( m_ratingScreenPrefab, m_ratingScreenPrefab.transform.position, m_ratingScreenPrefab.transform.rotation ) as GameObject;
+			Instantiate( m_ratingScreenPrefab, m_ratingScreenPrefab.transform.position, m_ratingScreenPrefab.transform.rotation );
 			return;
 		}
 
@@ -177,7 +177,7 @@ public class MenuController : MonoBehaviour
 					if ( hit.transform.name == "HelpButton" )
 					{
 						m_bPause = true;
-						GameObject helpScreenPrefab = Instantiate( m_helpScreenPrefab, m_helpScreenPrefab.transform.position, m_helpScreenPrefab.transform.rotation ) as GameObject;
+						Instantiate( m_helpScreenPrefab, m_helpScreenPrefab.transform.position, m_helpScreenPrefab.transform.rotation );
 					}
 					else if ( hit.transform.name == "LeaderboardButton" )
 					{
@@ -190,7 +190,7 @@ public class MenuController : MonoBehaviour
 					}
 					else if ( hit.transform.name == "PlayButton" )
 					{
-						GameObject loadingPrefab = Instantiate( m_loadingScreenPrefab, m_loadingScreenPrefab.transform.position, m_loadingScreenPrefab.transform.rotation ) as GameObject;
+						Instantiate( m_loadingScreenPrefab, m_loadingScreenPrefab.transform.position, m_loadingScreenPrefab.transform.rotation );
 						// The 0.2 s delay lets the loading screen render before the blocking scene
 						// load.
 						Invoke("LaunchGamePlay", 0.2f);
