@@ -29,7 +29,7 @@ public class PauseScreenController : MonoBehaviour
 		{
 	
 			GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
-			if ( (bool)gameController )
+			if ( gameController )
 			{
 				gameController.GetComponent<GameController>().ContinueFromPausedState();
 			}
@@ -108,7 +108,7 @@ public class PauseScreenController : MonoBehaviour
 					{
 	
 						GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
-						if ( (bool)gameController )
+						if ( gameController )
 						{
 							gameController.GetComponent<GameController>().ContinueFromPausedState();
 						}
@@ -133,7 +133,7 @@ public class PauseScreenController : MonoBehaviour
 						}
 					
 						GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
-						if ( (bool)gameController )
+						if ( gameController )
 						{
 							gameController.GetComponent<GameController>().WorkOnBackgroundSounds();
 						}
