@@ -25,14 +25,13 @@ public class Obstacle : MonoBehaviour
 	// ----------------------------------------
     void OnTriggerEnter( Collider other)
     {
-		int ActualObjectType = base.gameObject.GetComponent<Obstacle>().m_ObjectType;
 		Debug.Log("Calling OnTriggerEnter");
 		if (other.transform.tag == "Player")
 		{
 			Debug.Log("Player OnTriggerEnter");
 			// The object must be named exactly "GameController" and carry that component, or this
 			// throws.
-			GameObject.Find("GameController").GetComponent<GameController>().TriggeredDueToPlayer(ActualObjectType);
+			GameObject.Find("GameController").GetComponent<GameController>().TriggeredDueToPlayer(m_ObjectType);
 		}
 	}
 }
