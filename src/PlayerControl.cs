@@ -54,7 +54,7 @@ public class PlayerControl : MonoBehaviour
 		HandleTouchActions();
 		
 		m_cameraPosition.x = m_transform.position.x + 0.8f;
-		m_cameraTransform.transform.position = m_cameraPosition;
+		m_cameraTransform.position = m_cameraPosition;
 	}
 	
 	void HandleTouchActions()
